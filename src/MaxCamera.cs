@@ -159,3 +159,8 @@ public class MaxCamera : MonoBehaviour {
 		return Mathf.Clamp (angle, min, max);
 	}
 }
+
+public enum Mode{
+	RotateZoom,
+	Pan
+}
