@@ -28,6 +28,7 @@ public class GuiControl : MonoBehaviour {
 		
 	// Use this for initialization
 	void Start () {
+		StartCoroutine (setDefaultGain ());
 	}
 	/// <summary>
 	/// Sets band sliders by GameObject name after a one-second delay; tagged sliders with other
@@ -70,6 +71,9 @@ public class GuiControl : MonoBehaviour {
 	}
 
 	public void ToggleAutoGainSlider(){
+		for (int i = 0; i < sliders.Length; i++) {
+			sliders[i].SetActive(!sliders[i].activeSelf);
+		}
 	}
 	
 	// Update is called once per frame
