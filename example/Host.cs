@@ -42,7 +42,7 @@ public static class Host {
 		try {
 			switch (words[0]) {
 			case "wait":
-				Frames((int)(float.Parse(words[1]) / FrameTime));
+				Wait(words[1]);
 				break;
 			case "show":
 				Show(words.Length > 1 ? new[] { Find(words[1]) } : UnityEngine.Object.FindObjectsOfType<GameObject>());
@@ -54,7 +54,7 @@ public static class Host {
 			case "key":
 				KeyCode key = Enum.Parse<KeyCode>(words[1]);
 				Input.keys.Add(key);
-				Frames((int)(float.Parse(words[2]) / FrameTime));
+				Wait(words[2]);
 				Input.keys.Remove(key);
 				break;
 			case "drag":
@@ -86,6 +86,8 @@ public static class Host {
 	}
 
 	static GameObject Find(string name) => GameObject.Find(name) ?? throw new ArgumentException("no active object named " + name);
+
+	static void Wait(string seconds) => Frames((int)MathF.Round(float.Parse(seconds) / FrameTime));
 
 	static void Frames(int count) {
 		for (int i = 0; i < count; i++) {
