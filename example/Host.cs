@@ -44,6 +44,9 @@ public static class Host {
 			case "wait":
 				Wait(words[1]);
 				break;
+			case "load":
+				Application.LoadLevel(words[1]);
+				break;
 			case "show":
 				Show(words.Length > 1 ? new[] { Find(words[1]) } : UnityEngine.Object.FindObjectsOfType<GameObject>());
 				break;

@@ -88,7 +88,7 @@ public class JobTests {
 			Assert.NotNull(ParticleControl.Spawn(Vector3.right, Quaternion.identity, Color.red));
 		}
 		Assert.Null(ParticleControl.Spawn(Vector3.right, Quaternion.identity, Color.red));
-		Host.Start();
+		Host.Run("load phone");
 		Host.Run("ParticleController ShowParticleWithSensor 0|540|0|0|0");
 		Assert.Equal(2, Particles().Length);
 	}

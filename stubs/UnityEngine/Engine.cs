@@ -56,6 +56,7 @@ namespace UnityEngine {
 					continue;
 				}
 				foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>()) {
+					// Start once, before any other call.
 					if (!b.enabled || !go.activeInHierarchy || (method == "Start") == b.started) {
 						continue;
 					}
