@@ -42,7 +42,7 @@ public static class Host {
 		try {
 			switch (words[0]) {
 			case "wait":
-				Wait(words[1]);
+				Frames(FramesIn(words[1]));
 				break;
 			case "load":
 				Application.LoadLevel(words[1]);
@@ -56,8 +56,9 @@ public static class Host {
 				break;
 			case "key":
 				KeyCode key = Enum.Parse<KeyCode>(words[1]);
+				int frames = FramesIn(words[2]);
 				Input.keys.Add(key);
-				Wait(words[2]);
+				Frames(frames);
 				Input.keys.Remove(key);
 				break;
 			case "drag":
@@ -90,7 +91,7 @@ public static class Host {
 
 	static GameObject Find(string name) => GameObject.Find(name) ?? throw new ArgumentException("no active object named " + name);
 
-	static void Wait(string seconds) => Frames((int)MathF.Round(float.Parse(seconds) / FrameTime));
+	static int FramesIn(string seconds) => (int)MathF.Round(float.Parse(seconds) / FrameTime);
 
 	static void Frames(int count) {
 		for (int i = 0; i < count; i++) {
