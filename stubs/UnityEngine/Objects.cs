@@ -183,9 +183,11 @@ namespace UnityEngine {
 		}
 	}
 
+	/// <summary>
+	/// Only World is called.
+	/// </summary>
 	public enum Space {
-		World,
-		Self
+		World
 	}
 
 	public class Transform : Component {
@@ -224,7 +226,7 @@ namespace UnityEngine {
 		}
 
 		public void Translate(Vector3 translation, Space relativeTo) {
-			position = position + (relativeTo == Space.World ? translation : rotation * translation);
+			position = position + translation;
 		}
 	}
 }
