@@ -82,6 +82,10 @@ public class GuiControl : MonoBehaviour {
 	}
 	public void OnSettingClick()
 	{
+		// Brain panel open: close it first, as the environment button would.
+		if (panelShow == (int)GuiShows.BRAINPANEL) {
+			CloseBrainPanel ();
+		}
 		// 1 is GuiShows.SETTING, which OnEnvironmentClick checks before playing settingOut.
 		panelShow = 1;
 		settingsPanel.GetComponent<Animation> ().Play ("settingIn");
@@ -132,6 +136,10 @@ public class GuiControl : MonoBehaviour {
 		// content.
 		if (panelShow == (int)GuiShows.BRAINPANEL) {
 			return;
+		}
+		// Settings open: close it first, as the environment button would.
+		if (panelShow == (int)GuiShows.SETTING) {
+			OnEnvironmentClick ();
 		}
 		environmentButton.SetActive (true);
 		panelShow = (int)GuiShows.BRAINPANEL; 

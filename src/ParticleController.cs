@@ -111,7 +111,7 @@ public class ParticleController : MonoBehaviour {
 	
 	/// <summary>
 	/// Expects "pin|alpha|beta|delta|gamma", where pin indexes HeadsetPins; any exception is
-	/// swallowed silently.
+	/// logged as a warning.
 	/// </summary>
 	private void ShowParticleWithSensor(string parameter)
 	{
@@ -183,9 +183,9 @@ public class ParticleController : MonoBehaviour {
 			sp = null;
 
 		}
-		catch (Exception)
+		catch (Exception e)
 		{
-			
+			Debug.LogWarning(e.Message);
 		}
 	}
 

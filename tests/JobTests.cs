@@ -130,6 +130,9 @@ public class JobTests {
 		Assert.True(gui.bottomControls.activeSelf && gui.contactsContainer.activeSelf);
 		Assert.False(gui.environmentButton.activeSelf);
 		Assert.Equal(0, GuiControl.panelShow);
+		Host.Run("part 0 Frontal Thought");
+		Host.Run("GuiControl OnSettingClick");
+		Assert.True(gui.infoPanel.GetComponent<Animation>().IsPlaying("InfoOut"));
 	}
 
 	[Fact]
@@ -149,6 +152,11 @@ public class JobTests {
 		Host.Run("GuiControl OnEnvironmentClick");
 		Assert.True(info.IsPlaying("InfoOut"));
 		Assert.Equal(new float[4], Highlights());
+		Host.Run("GuiControl OnSettingClick");
+		Host.Run("part 0 Frontal Thought");
+		Assert.True(gui.settingsPanel.GetComponent<Animation>().IsPlaying("settingOut") && info.IsPlaying("InfoIn"));
+		Host.Run("GuiControl OnEnvironmentClick");
+		Assert.True(gui.bottomControls.activeSelf && gui.contactsContainer.activeSelf);
 	}
 
 	[Fact]
