@@ -86,8 +86,7 @@ public class GuiControl : MonoBehaviour {
 		if (panelShow == (int)GuiShows.BRAINPANEL) {
 			CloseBrainPanel ();
 		}
-		// 1 is GuiShows.SETTING, which OnEnvironmentClick checks before playing settingOut.
-		panelShow = 1;
+		panelShow = (int)GuiShows.SETTING;
 		settingsPanel.GetComponent<Animation> ().Play ("settingIn");
 		bottomControls.SetActive (false);
 		environmentButton.SetActive (true);
@@ -96,7 +95,7 @@ public class GuiControl : MonoBehaviour {
 	
 	public void OnEnvironmentClick()
 	{
-		// 0 is GuiShows.CAMERA, the no-panel state, so nothing happens when no panel is open.
+		// CAMERA is the no-panel state, so nothing happens when no panel is open.
 		if (panelShow == (int)GuiShows.CAMERA) {
 			return;
 		}
@@ -107,8 +106,8 @@ public class GuiControl : MonoBehaviour {
 		}else if (panelShow == (int)GuiShows.BRAINPANEL){
 			CloseBrainPanel();
 		}
-		// Back to CAMERA (0) whichever panel was closed.
-		panelShow = 0;
+		// Back to CAMERA whichever panel was closed.
+		panelShow = (int)GuiShows.CAMERA;
 		environmentButton.SetActive (false);
 
 		
@@ -151,7 +150,7 @@ public class GuiControl : MonoBehaviour {
 		for (int i = 0; i < brainParts.Length; i++) {	
 			brainParts[i].GetComponent<Renderer>().materials[1].color = new Color(0,1f,0.04705882f,0);
 		}
-		panelShow = 0;
+		panelShow = (int)GuiShows.CAMERA;
 		infoPanel.GetComponent<Animation> ().Play ("InfoOut");
 	}
 }
