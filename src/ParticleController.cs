@@ -37,7 +37,6 @@ public class ParticleController : MonoBehaviour {
 		NewInitDistance ();
 	}
 
-	//step-1
 	private void NewInitDistance(){
 		// distances[j] lists the fragments whose nearest pin is HeadsetPins[j].
 		distances = new List<List<DistanceObject>>();
@@ -50,7 +49,7 @@ public class ParticleController : MonoBehaviour {
 		for (int i = 0; i < Fragments.Count; i++) {
 			GameObject fragment=Fragments[i];
 			int index=0;
-			float tempDistance=float.MaxValue;
+			float nearestDistance=float.MaxValue;
 			for(int j=0;j<HeadsetPins.Count;j++){
 				GameObject headsetPin=HeadsetPins[j];
 				Transform[] children = headsetPin.transform.GetComponentsInChildren<Transform>();
@@ -58,9 +57,9 @@ public class ParticleController : MonoBehaviour {
 					// Only a child named FixedPosition counts. If a fragment matches none, it goes
 					// to pin 0 with float.MaxValue, which overflows to infinity once scaled.
 					if(child.gameObject.name=="FixedPosition"){
-						float distanceTemp=Mathf.Abs(Vector3.Distance(child.position,fragment.transform.position));
-						if(distanceTemp<tempDistance){
-							tempDistance=distanceTemp;
+						float pinDistance=Mathf.Abs(Vector3.Distance(child.position,fragment.transform.position));
+						if(pinDistance<nearestDistance){
+							nearestDistance=pinDistance;
 							index=j;
 						}
 					}
@@ -69,7 +68,7 @@ public class ParticleController : MonoBehaviour {
 			List<DistanceObject> list=distances[index];
 			DistanceObject inst=new DistanceObject();
 			// Scaled by 15/ZoomScale, so at the default of 11 a gap of 2.2 units becomes 3.
-			inst.distance=tempDistance*15/ZoomScale;
+			inst.distance=nearestDistance*15/ZoomScale;
 			inst.index=i;
 			list.Add(inst);
 			distances[index]=list;
@@ -160,22 +159,22 @@ public class ParticleController : MonoBehaviour {
 				// fragment.
 				if(a / Mathf.Pow(distances[index][i].distance,3f)>AlphaGain){
 					Color color = ColorSetting.GetComponent<ColorSetting>().Alpha;
-					BainPartShowParticleAnimation(distances[index][i].index,color );
+					BrainPartShowParticleAnimation(distances[index][i].index,color );
 				}
 				if(b / Mathf.Pow(distances[index][i].distance,3f)>BetaGain){
 					Color color = ColorSetting.GetComponent<ColorSetting>().Beta;
-					BainPartShowParticleAnimation(distances[index][i].index,color );
+					BrainPartShowParticleAnimation(distances[index][i].index,color );
 				}
 				// Delta is tested against BetaGain and drawn in the Beta colour; gamma below uses
 				// ThetaGain and the Theta colour.
 				if(d / Mathf.Pow(distances[index][i].distance,3f)>BetaGain){
 					Color color = ColorSetting.GetComponent<ColorSetting>().Beta;
-					BainPartShowParticleAnimation(distances[index][i].index,color );
+					BrainPartShowParticleAnimation(distances[index][i].index,color );
 				}
 				
 				if(g / Mathf.Pow(distances[index][i].distance,3f)>ThetaGain){
 					Color color = ColorSetting.GetComponent<ColorSetting>().Theta;
-					BainPartShowParticleAnimation(distances[index][i].index,color );
+					BrainPartShowParticleAnimation(distances[index][i].index,color );
 				}
 			}
 
@@ -206,11 +205,10 @@ public class ParticleController : MonoBehaviour {
 		}
 	}
 	
-	private void BainPartShowParticleAnimation(int fragmentIndex, Color color) {
-		Color m_color=color;
+	private void BrainPartShowParticleAnimation(int fragmentIndex, Color color) {
 		// The tint alpha is always 0, whatever alpha ColorSetting holds.
-		m_color.a=0;
-		ParticleControl.Spawn (Fragments [fragmentIndex].transform.position, Fragments [fragmentIndex].transform.rotation, m_color);
+		color.a=0;
+		ParticleControl.Spawn (Fragments [fragmentIndex].transform.position, Fragments [fragmentIndex].transform.rotation, color);
 	}
 	// Update is called once per frame
 	void Update () {
