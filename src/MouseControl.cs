@@ -4,7 +4,7 @@ public class MouseControl : MonoBehaviour {
 	/// <summary>
 	/// Shared by all instances: 0 initially, 1 on enter, 2 on press, 3 on exit.
 	/// </summary>
-	public static int statusa = 0;
+	public static int status = 0;
 	// Use this for initialization
 	void Start () {
 	
@@ -16,14 +16,14 @@ public class MouseControl : MonoBehaviour {
 	}
 
 	private void OnMouseEnter(){
-		statusa = 1;
+		status = 1;
 	}
 	
 	private void OnMouseDown(){
-		statusa = 2;
+		status = 2;
 	}
 	
 	private void OnMouseExit(){
-		statusa = 3;
+		status = 3;
 	}
 }

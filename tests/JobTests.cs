@@ -262,9 +262,9 @@ public class JobTests {
 	[InlineData("OnMouseDown", 2)]
 	[InlineData("OnMouseExit", 3)]
 	public void ThePointerStateFollowsMouseEvents(string mouseEvent, int status) {
-		MouseControl.statusa = 0;
+		MouseControl.status = 0;
 		Host.Run("Frontal " + mouseEvent);
-		Assert.Equal(status, MouseControl.statusa);
+		Assert.Equal(status, MouseControl.status);
 	}
 
 	[Fact]
